@@ -1,0 +1,7 @@
+namespace CalneVo {
+    /// <summary>
+    /// App
+    /// </summary>
+    public partial class App : System.Windows.Application {
+    }
+}
