@@ -231,7 +231,7 @@ namespace CalneVo
             }
             else if (textBox.Tag is CIntNumberRange)
             {
-                float num = (textBox.Tag as CIntNumberRange).Parse(textBox.Text);
+                int num = (textBox.Tag as CIntNumberRange).Parse(textBox.Text);
                 textBox.Text = num.ToString();
             }
         }
