@@ -46,11 +46,11 @@ namespace CalneVo
             this.TextBox_SerialNumber.Focus();
             // WindowStyle is None, so the header border is the only drag handle; DragMove requires
             // the left button to be down, which this event guarantees.
-            this.WindowHeader.MouseLeftButtonDown += new MouseButtonEventHandler(layoutRoot_MouseLeftButtonDown);
+            this.WindowHeader.MouseLeftButtonDown += new MouseButtonEventHandler(WindowHeader_MouseLeftButtonDown);
         }
 
 
-        void layoutRoot_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        void WindowHeader_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.DragMove();
         }

@@ -90,7 +90,7 @@ namespace CalneVo
         {
             _options = options;
             InitializeComponent();
-            this.WindowHeader.MouseLeftButtonDown += new MouseButtonEventHandler(layoutRoot_MouseLeftButtonDown);
+            this.WindowHeader.MouseLeftButtonDown += new MouseButtonEventHandler(WindowHeader_MouseLeftButtonDown);
 
             // Ranges must be in the Tags before any LostFocus can fire. These match the defaults
             // used again in Button_OK_Click: 0 for the Excel and HTML fields, 72 for DPI.
@@ -209,7 +209,7 @@ namespace CalneVo
         /// The window has no system title bar (WindowStyle None), so the header border is used as
         /// the drag handle.
         /// </summary>
-        void layoutRoot_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        void WindowHeader_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Begin dragging the window
             this.DragMove();
