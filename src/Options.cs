@@ -3,7 +3,7 @@ using static SautinSoft.PdfFocus;
 namespace CalneVo
 {
     /// <summary>
-    /// The order follows the TB_OutputDirection tabs: SettingsWindow casts it to the tab index.
+    /// The order follows the TabControl_OutputDirection tabs: SettingsWindow casts it to the tab index.
     /// </summary>
     public enum EConvertionDirection
     {

@@ -105,7 +105,7 @@ namespace CalneVo
             CB_ImageResizingMode.SelectionChanged += CB_ImageResizingMode_SelectionChanged;
 
             // The tab order in the XAML must follow the numeric values of EConvertionDirection.
-            TB_OutputDirection.SelectedIndex = (int)convertionDirection;
+            TabControl_OutputDirection.SelectedIndex = (int)convertionDirection;
             UpdateControls(EConvertionDirection.ToWord);
             UpdateControls(EConvertionDirection.ToExcel);
             UpdateControls(EConvertionDirection.ToXML);
@@ -369,7 +369,7 @@ namespace CalneVo
         /// </summary>
         private void Button_Defaults_Click(object sender, RoutedEventArgs e)
         {
-            switch (TB_OutputDirection.SelectedIndex)
+            switch (TabControl_OutputDirection.SelectedIndex)
             {
                 case 0:
                     {
