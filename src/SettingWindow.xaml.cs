@@ -421,12 +421,12 @@ namespace CalneVo
 
         }
 
-        private void CheckBox_HtmlEmbedImages_Checked(object sender, RoutedEventArgs e)
+        private void RadioButton_HtmlEmbedImages_Checked(object sender, RoutedEventArgs e)
         {
             UpdateHtmlStoreImagesControls();
         }
 
-        private void CheckBox_HtmlEmbedImages_Unchecked(object sender, RoutedEventArgs e)
+        private void RadioButton_HtmlEmbedImages_Unchecked(object sender, RoutedEventArgs e)
         {
             UpdateHtmlStoreImagesControls();
         }
